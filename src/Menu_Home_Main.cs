@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Menu_Home_Main : MonoBehaviour 
+{
+	// Use this for initialization
+    AudioSource audioButton;
+    GameObject audioButtonObject;
+    
+	void Start () 
+    {
+	    // GET button audio
+        audioButtonObject = GameObject.FindWithTag("AudioButton");
+        audioButton = audioButtonObject.GetComponent<AudioSource> ();
+	}
+
+    public void RateApp()
+    {
+        Debug.Log("Clicked Rate APP button!");
+        // The store link uses the product name as the package id, so it only works when they
+        // match.
+        Application.OpenURL( "market://details?id=" + Application.productName );
+        audioButton.Play();
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class Pillar : MonoBehaviour 
+{
+    float scaleXmin;
+    float scaleXmax;
+    float scaleYmin;
+    float scaleYmax;
+
+    float posZmin;
+    float posZmax;
+
+
+    void Awake () 
+    {
+        scaleXmin = 5.0f;
+        scaleXmax = 30.0f;
+
+        scaleYmin = 10.0f;
+        scaleYmax = 80.0f;
+
+        posZmin = 12.5f;
+        posZmax = 20.0f;
+    }
+
+    // Use this for initialization
+    void Start () 
+    {
+        // Float Random.Range includes both ends: width 5 to 30, height 10 to 80.
+        float tempScaleX = Random.Range(scaleXmin, scaleXmax);
+        float tempScaleY = Random.Range(scaleYmin, scaleYmax);
+
+        transform.localScale = new Vector3 (tempScaleX, tempScaleY, transform.localScale.z);
+
+        float tempPosZ = Random.Range(posZmin, posZmax);
+        // Z is absolute world space from 12.5 to 20, not relative to the parent piece.
+        transform.position = new Vector3 (transform.position.x, transform.position.y, tempPosZ);
+    }
+}
