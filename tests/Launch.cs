@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh launch of the game as the example starts it: a new data folder, a seeded Random, the
+/// scripts' statics as a new process has them, and what it prints captured.
+/// </summary>
+public sealed class Launch : IDisposable
+{
+    public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    /// <summary>Starts the game; with <paramref name="toGame"/>, waits through the splash to the home screen.</summary>
+    public Launch(bool toGame = true, int seed = 1, Action<string> beforeStart = null)
+    {
+        Directory.CreateDirectory(Data);
+        beforeStart?.Invoke(Data);
+        foreach (var type in typeof(GameManager).Assembly.GetTypes().Where(t => t.Namespace == null))
+            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        Console.SetOut(output);
+        Commands.Launch(Data, seed);
+        if (toGame) Do("wait 4.5");
+    }
+
+    /// <summary>Runs the example's commands.</summary>
+    public Launch Do(params string[] commands)
+    {
+        foreach (var c in commands) Commands.Run(c);
+        return this;
+    }
+
+    /// <summary>What was printed since the last call.</summary>
+    public string Printed()
+    {
+        string text = output.ToString();
+        output.GetStringBuilder().Clear();
+        return text;
+    }
+
+    /// <summary>The screen as the `screen` command prints it.</summary>
+    public string Screen()
+    {
+        Printed();
+        Do("screen");
+        return Printed();
+    }
+
+    public static T Find<T>(string name) => EngineHost.Find(name).GetComponent<T>();
+    public static GameManager Manager => Find<GameManager>("GameManager");
+    public string SaveFile => Path.Combine(Data, "playerSave.dat");
+
+    public void Dispose()
+    {
+        EngineHost.Quit();
+        Console.SetOut(console);
+        Directory.Delete(Data, true);
+    }
+}
