@@ -24,6 +24,7 @@ public class EnemyCube : MonoBehaviour
         {
             Debug.Log(Time.time + "CUBE >> Detected PLAYER!!!");
             animator.Play("Squashed", -1, 0);
+            StartCoroutine("AutoDestroy");
             Player.touchedCube = true;
         }
     }

@@ -354,6 +354,7 @@ public class GameManager : MonoBehaviour {
             gotRing = false;
             // A ring adds the current combo instead of 1.
             score = score + combo;
+            fireParticle.StartCoroutine ("boostParticle");
         }
         else {
             score += + 1;
@@ -660,6 +661,7 @@ public class GameManager : MonoBehaviour {
     {
         gameOver_Continue_Bottom.SetActive (false);
         whichRewardWasClicked = "Continue";
+        Heyzap_Init_Listener.rewardedWasCompleted = true;   // Stands for a watched video
         ResumeGameAfterRewarded ();
     }
     public void ClickContinueButton()
@@ -709,6 +711,13 @@ public class GameManager : MonoBehaviour {
     {
         
         Debug.Log(Time.time + " - GAME MANAGER >> Resume Game After Rewarded");
+
+        // A video closed before its end gives no reward.
+        if (!Heyzap_Init_Listener.rewardedWasCompleted)
+        {
+            StartCoroutine ("NotGettingReward");
+            return;
+        }
 
         // The same rewarded-closed callback serves both buttons. The string set at click time
         // chooses the reward.
