@@ -221,6 +221,7 @@ public static class Scenes
         gm.goalUI = Label("goalUI", gm.inGame_Top.transform);
         gm.progressSlider = Ui("progressSlider", gm.inGame_Top).AddComponent<Slider>();
         gm.sliderFillBG = Picture("sliderFillBG", gm.inGame_Top);
+        gm.sliderFillBG.color = new Color(0.5f, 0.5f, 0.5f);
         gm.inGame_TopRight_Pause = Ui("inGame_TopRight_Pause", canvas);
         var pauseObject = Button("ClickPauseButton", gm.inGame_TopRight_Pause.transform);
         pauseObject.AddComponent<Image>();

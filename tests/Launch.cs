@@ -20,8 +20,24 @@ public sealed class Launch : IDisposable
     /// <summary>Starts the game; with <paramref name="toGame"/>, waits through the splash to the home screen.</summary>
     public Launch(bool toGame = true, int seed = 1, Action<string> beforeStart = null)
     {
+        this.seed = seed;
         Directory.CreateDirectory(Data);
         beforeStart?.Invoke(Data);
+        Start(toGame);
+    }
+
+    readonly int seed;
+
+    /// <summary>Quits and launches again on the same data folder.</summary>
+    public void Relaunch(bool toGame = true)
+    {
+        EngineHost.Quit();
+        Printed();
+        Start(toGame);
+    }
+
+    void Start(bool toGame)
+    {
         foreach (var type in typeof(GameManager).Assembly.GetTypes().Where(t => t.Namespace == null))
             foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
                 f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
@@ -36,6 +52,19 @@ public sealed class Launch : IDisposable
         foreach (var c in commands) Commands.Run(c);
         return this;
     }
+
+    /// <summary>Runs frames until the condition holds (at most 60 s); false if it never did.</summary>
+    public bool Until(Func<bool> condition)
+    {
+        for (int i = 0; i < 3600 && !condition(); i++) EngineHost.Frame();
+        return condition();
+    }
+
+    /// <summary>Starts a run and lets it play for a while.</summary>
+    public Launch Play(double seconds) => Do("tap StartButton", "wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+    /// <summary>Steers the ball off the strip and waits for the game-over screen.</summary>
+    public Launch Die() => Do("touch 0.5", "wait 0.1", "touch 0.95", "wait 1.5", "release", "wait 0.1");
 
     /// <summary>What was printed since the last call.</summary>
     public string Printed()
@@ -54,6 +83,7 @@ public sealed class Launch : IDisposable
     }
 
     public static T Find<T>(string name) => EngineHost.Find(name).GetComponent<T>();
+    public static bool Shown(string name) => EngineHost.Find(name) != null;
     public static GameManager Manager => Find<GameManager>("GameManager");
     public string SaveFile => Path.Combine(Data, "playerSave.dat");
 
