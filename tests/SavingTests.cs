@@ -42,4 +42,17 @@ public class SavingTests
         Assert.True(Launch.Manager.skinsUnlocked[0]);
         Assert.Equal(100, GameManager.currentGoal);
     }
+
+    [Fact]
+    public void EraseRemovesTheSave()
+    {
+        using var game = new Launch();
+        GameManager.diamonds = 50;
+        Launch.Manager.Save();
+        for (int i = 0; i < 31; i++) game.Do("click ClickOpenCheatMenu");
+        game.Do("click EraseSaveFile");
+        Assert.False(File.Exists(game.SaveFile));
+        game.Relaunch();
+        Assert.Equal(10, GameManager.diamonds);
+    }
 }
