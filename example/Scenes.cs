@@ -218,7 +218,7 @@ public static class Scenes
         // In game
         gm.inGame_Top = Ui("inGame_Top", canvas);
         gm.scoreUI = Label("scoreUI", gm.inGame_Top.transform);
-        gm.goalUI = Label("goalUI", gm.inGame_Top.transform);
+        gm.goalUI = Label("goalUI", canvas.transform);
         gm.progressSlider = Ui("progressSlider", gm.inGame_Top).AddComponent<Slider>();
         gm.sliderFillBG = Picture("sliderFillBG", gm.inGame_Top);
         gm.sliderFillBG.color = new Color(0.5f, 0.5f, 0.5f);

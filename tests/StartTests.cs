@@ -59,7 +59,7 @@ public class StartTests
         Assert.Contains("homeCurrentLevelUI: LEVEL 1", home);
         Assert.Contains("homeDiamondsUI: 10", home);
         Assert.Contains("[ClickIAPButton]", home);
-        Assert.Equal("100", Launch.Manager.goalUI.text);
+        Assert.Contains("goalUI: 100", home);
         Assert.True(Heyzap.HZBannerAd.IsShowing);
         Assert.Equal("Skin1(Clone)", Launch.Find<Transform>("Ball").GetChild(2).name);
 
@@ -75,7 +75,7 @@ public class StartTests
         Assert.Contains("homeCurrentLevelUI: LEVEL 6", home);
         Assert.Contains("homeDiamondsUI: 40", home);
         Assert.DoesNotContain("[ClickIAPButton]", home);
-        Assert.Equal("125", Launch.Manager.goalUI.text);
+        Assert.Contains("goalUI: 125", home);
         Assert.False(Heyzap.HZBannerAd.IsShowing);
         Assert.Equal("Skin2(Clone)", Launch.Find<Transform>("Ball").GetChild(2).name);
     }

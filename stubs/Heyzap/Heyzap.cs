@@ -40,7 +40,11 @@ namespace Heyzap
         static AdDisplayListener listener;
         public static bool IsShowing { get; private set; }
 
-        public static void SetDisplayListener(AdDisplayListener displayListener) => listener = displayListener;
+        public static void SetDisplayListener(AdDisplayListener displayListener)
+        {
+            listener = displayListener;
+            Console.WriteLine("[ads] banner listener set");
+        }
 
         public static void ShowWithOptions(HZBannerShowOptions options)
         {
@@ -63,8 +67,16 @@ namespace Heyzap
         public delegate void AdDisplayListener(string adState, string adTag);
         static AdDisplayListener listener;
 
-        public static void SetDisplayListener(AdDisplayListener displayListener) => listener = displayListener;
-        public static bool IsAvailable() => HeyzapAds.started;
+        public static void SetDisplayListener(AdDisplayListener displayListener)
+        {
+            listener = displayListener;
+            Console.WriteLine("[ads] interstitial listener set");
+        }
+        public static bool IsAvailable()
+        {
+            Console.WriteLine("[ads] interstitial available = " + HeyzapAds.started);
+            return HeyzapAds.started;
+        }
 
         public static void Show()
         {
@@ -82,7 +94,11 @@ namespace Heyzap
         static AdDisplayListener listener;
         static bool fetched, closeEarly;
 
-        public static void SetDisplayListener(AdDisplayListener displayListener) => listener = displayListener;
+        public static void SetDisplayListener(AdDisplayListener displayListener)
+        {
+            listener = displayListener;
+            Console.WriteLine("[ads] rewarded video listener set");
+        }
 
         public static void Fetch()
         {
@@ -90,7 +106,11 @@ namespace Heyzap
             Console.WriteLine("[ads] rewarded video fetched");
         }
 
-        public static bool IsAvailable() => fetched;
+        public static bool IsAvailable()
+        {
+            Console.WriteLine("[ads] rewarded video available = " + fetched);
+            return fetched;
+        }
 
         /// <summary>The host's `skipad`: the next rewarded video is closed before it completes.</summary>
         public static void CloseNextEarly() => closeEarly = true;
