@@ -139,7 +139,7 @@ public class Player : MonoBehaviour
     animator.Play("Jump", -1, 0f); // Plays animation so he doesn't start as flat, full time makes him start bent (he'll jump yet) and half time makes him round (he'll bump directly)
 
     // Things for the score keeper to work
-    nextPointAt = mapStepSize; // Sets next point to the step size so the counter works every step he gives
+    nextPointAt = transform.position.z + mapStepSize; // Sets next point one step ahead so the counter works every step he gives, revives included
 
     // Velocity check
     fingerSmoothValue = 0.015f; // We'll work both for phones and tablets with a finger movement speed of ~ 0.015

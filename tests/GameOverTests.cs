@@ -61,6 +61,7 @@ public class GameOverTests
         using var game = new Launch();
         game.Play(1).Die();
         Vector3 respawn = Launch.Manager.respawnPosFinder.bestSpawnPos;
+        int score = GameManager.score;
         Assert.Equal(-1f, respawn.x);
         game.Do("click ClickContinueButton", "wait 1.05");
         Assert.Contains("[ads] rewarded video completed", game.Printed());
@@ -72,6 +73,7 @@ public class GameOverTests
         game.Do("wait 0.6");
         Assert.True(Launch.Find<Player>("Player").enabled);
         Assert.False(Launch.Shown("CountdownFeedback"));
+        Assert.Equal(score, GameManager.score); // the ground already passed scores no points again
         game.Do("wait 1");
         Assert.True(Player.position.z > respawn.z);
     }
