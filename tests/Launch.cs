@@ -16,6 +16,11 @@ public sealed class Launch : IDisposable
     public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
+    readonly System.Text.StringBuilder errors = new System.Text.StringBuilder();
+    readonly int seed;
+
+    /// <summary>An error line a test provokes on purpose; any other fails the test.</summary>
+    public string ExpectedError = "no error is expected";
 
     /// <summary>Starts the game; with <paramref name="toGame"/>, waits through the splash to the home screen.</summary>
     public Launch(bool toGame = true, int seed = 1, Action<string> beforeStart = null)
@@ -25,8 +30,6 @@ public sealed class Launch : IDisposable
         beforeStart?.Invoke(Data);
         Start(toGame);
     }
-
-    readonly int seed;
 
     /// <summary>Quits and launches again on the same data folder.</summary>
     public void Relaunch(bool toGame = true)
@@ -71,6 +74,7 @@ public sealed class Launch : IDisposable
     {
         string text = output.ToString();
         output.GetStringBuilder().Clear();
+        foreach (var line in text.Split('\n').Where(l => l.StartsWith("ERROR:") && !l.Contains(ExpectedError))) errors.AppendLine(line);
         return text;
     }
 
@@ -90,7 +94,9 @@ public sealed class Launch : IDisposable
     public void Dispose()
     {
         EngineHost.Quit();
+        Printed();
         Console.SetOut(console);
         Directory.Delete(Data, true);
+        Assert.Equal("", errors.ToString());
     }
 }

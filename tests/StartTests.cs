@@ -43,6 +43,7 @@ public class StartTests
         Assert.True(Telbetor_Init.playerIAP);
         Assert.DoesNotContain("showPromotion", game.Printed());
 
+        game.ExpectedError = "Unexpected type in IAP save";
 #pragma warning disable SYSLIB0011
         using (var file = File.Create(Path.Combine(game.Data, "playerIAP.dat"))) new BinaryFormatter().Serialize(file, new Foreign());
 #pragma warning restore SYSLIB0011

@@ -63,8 +63,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.WriteLine("ERROR: " + message);
+        /// <summary>One line on standard output.</summary>
+        public static void Log(object message) => Console.WriteLine(message?.ToString().Replace('\n', ' '));
+        public static void LogError(object message) => Log("ERROR: " + message);
     }
 
     /// <summary>Public fields, nested arrays; malformed text throws ArgumentException.</summary>
