@@ -199,7 +199,7 @@ public static class Scenes
         Button("ClickFacebookButton", settings.transform, gm.ClickFacebookButton);
         Button("ClickInstagramButton", settings.transform, gm.ClickInstagramButton);
         Button("CloseSettings", settings.transform, menuSettings.CloseSettings, () => { settings.SetActive(false); homeMain.SetActive(true); });
-        settings.SetActive(false);
+        settings.AddComponent<HideAtStart>(); // starts shown so that Menu_Home_Settings.Start runs, then hides
 
         // No-ads purchase: the store button sits near the top edge, so moving it 500 up takes it off screen.
         var iap = Ui("IAP_Canvas", canvas).AddComponent<IAP_Canvas>();
@@ -228,6 +228,7 @@ public static class Scenes
         var pause = pauseObject.AddComponent<PauseButton>();
         Listen(pauseObject, pause.ClickPauseButton);
         pause.pausedImage = Picture("pausedImage", canvas).gameObject;
+        pause.pausedImage.SetActive(false);
         pause.pauseCountdown = pauseCountdownObject;
         pause.player = player;
 
