@@ -51,8 +51,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -129,7 +127,7 @@ namespace UnityEngine
                 }
                 if (inside || enter > exit || enter >= best) continue;
                 best = enter;
-                hitInfo = new RaycastHit { collider = c, distance = enter, point = origin + direction.normalized * enter };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }

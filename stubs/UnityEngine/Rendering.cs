@@ -164,10 +164,8 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        readonly string state;
         public float normalizedTime { get; }
-        internal AnimatorStateInfo(string state, float normalizedTime) { this.state = state; this.normalizedTime = normalizedTime; }
-        public bool IsName(string name) => state == name;
+        internal AnimatorStateInfo(float normalizedTime) { this.normalizedTime = normalizedTime; }
     }
 
     /// <summary>
@@ -185,8 +183,7 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; time = normalizedTime; }
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state, time);
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(time);
 
         /// <summary>For scene builders: at <paramref name="normalizedTime"/> of the state, call the method on this object's scripts.</summary>
         public void AddEvent(string stateName, float normalizedTime, string method, string argument = null)
