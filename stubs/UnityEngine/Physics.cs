@@ -67,9 +67,12 @@ namespace UnityEngine
         internal static void Step()
         {
             var boxes = EngineHost.components.OfType<Collider>().Where(Live).ToList();
+            var bounds = boxes.ToDictionary(c => c, c => (min: c.Min, max: c.Max)); // once per step, not per pair
             touching3D = Pairs(boxes, touching3D, c => c.isTrigger, (a, b) =>
-                a.Min.x < b.Max.x && b.Min.x < a.Max.x && a.Min.y < b.Max.y && b.Min.y < a.Max.y && a.Min.z < b.Max.z && b.Min.z < a.Max.z,
-                Live, "OnTriggerEnter");
+            {
+                var (p, q) = (bounds[a], bounds[b]);
+                return p.min.x < q.max.x && q.min.x < p.max.x && p.min.y < q.max.y && q.min.y < p.max.y && p.min.z < q.max.z && q.min.z < p.max.z;
+            }, Live, "OnTriggerEnter");
             var flat = EngineHost.components.OfType<Collider2D>().Where(Live).ToList();
             touching2D = Pairs(flat, touching2D, c => c.isTrigger, (a, b) =>
             {
