@@ -33,7 +33,7 @@ public class Pillar : MonoBehaviour
         transform.localScale = new Vector3 (tempScaleX, tempScaleY, transform.localScale.z);
 
         float tempPosZ = Random.Range(posZmin, posZmax);
-        // Z is absolute world space from 12.5 to 20, not relative to the parent piece.
-        transform.position = new Vector3 (transform.position.x, transform.position.y, tempPosZ);
+        // Z is from 12.5 to 20 along the parent piece.
+        transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y, tempPosZ);
     }
 }

@@ -86,6 +86,7 @@ public class RunTests
         Assert.False(Launch.Shown("StartPiece"));
         Assert.All(Pieces(), p => Assert.True(p.transform.position.z + 42 > Player.position.z - 70));
         Assert.Contains(Pieces(), p => p.transform.position.z > Player.position.z);
+        Assert.All(EngineHost.Objects.Where(g => g.name == "Pillar"), p => Assert.InRange(p.transform.localPosition.z, 12.5f, 20f));
         Assert.Equal(1, GameManager.currentZone);
         Assert.Equal(263f, Launch.Find<Transform>("DifficultySwitch(Clone)").position.z);
         Assert.True(game.Until(() => global::Player.jumpBaseDuration < 0.5f));
