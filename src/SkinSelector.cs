@@ -98,7 +98,7 @@ public class SkinSelector : MonoBehaviour
 
         scaledSize = Vector3.one * scaleFactor;
 
-        distance = new float[skinSlots.Length];
+        distance = new float[skins.Length];
 
         Color playerColor = MapBuilder.currentPlayerColor;
 

@@ -86,6 +86,24 @@ public class MenuTests
     }
 
     [Fact]
+    public void ASpareSlotDoesNotStopTheHighlight()
+    {
+        using var game = new Launch(toGame: false);
+        var build = typeof(Scenes).GetMethod("Game", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        EngineHost.Register(1, () =>
+        {
+            build.Invoke(null, null);
+            var selector = Launch.Find<SkinSelector>("SkinSelector");
+            var spare = new GameObject("SkinSlot4", typeof(RectTransform));
+            spare.transform.SetParent(Launch.Find<Transform>("SkinList"));
+            ((RectTransform)spare.transform).anchoredPosition = new Vector2(600, 0);
+            selector.skinSlots = selector.skinSlots.Append(spare).ToArray();
+        });
+        game.Do("wait 4.5", "click ClickOpenSkinSelector", "wait 0.3", "swipe -350");
+        Assert.Contains("[BuySkin]", game.Screen());
+    }
+
+    [Fact]
     public void TheNoAdsPurchaseFailsUnpaidAndRemovesAdsWhenPaid()
     {
         using var game = new Launch();
