@@ -19,11 +19,10 @@ public class SplashFade : MonoBehaviour
     void Update()
     {
         if (this.lerpCursor < 1) {
+            this.lerpCursor += Time.deltaTime;
             Color currentColor = this.fadeImage.color;
             currentColor.a = Mathf.Lerp(0f, 1f, this.lerpCursor);
             this.fadeImage.color = currentColor;
-
-            this.lerpCursor += Time.deltaTime;
         }
     }
 }

@@ -19,11 +19,10 @@ public class SplashTelbetor_FadeOut : MonoBehaviour
     void Update()
     {
         if (this.lerpCursor < 1) {
+            this.lerpCursor += Time.deltaTime * 2f;
             Color currentColor = this.fadeImage.color;
             currentColor.a = Mathf.Lerp(1f, 0f, this.lerpCursor);
             this.fadeImage.color = currentColor;
-
-            this.lerpCursor += Time.deltaTime * 2f;
         }
     }
 }

@@ -20,11 +20,10 @@ public class WhiteFade : MonoBehaviour
     void Update()
     {
         if (this.lerpCursor < 1) {
+            this.lerpCursor += Time.deltaTime * 0.5f;
             Color currentColor = this.fadeImage.color;
             currentColor.a = Mathf.Lerp(0f, 1f, this.lerpCursor);
             this.fadeImage.color = currentColor;
-
-            this.lerpCursor += Time.deltaTime * 0.5f;
         }
     }
 }
