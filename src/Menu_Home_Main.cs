@@ -17,9 +17,7 @@ public class Menu_Home_Main : MonoBehaviour
     public void RateApp()
     {
         Debug.Log("Clicked Rate APP button!");
-        // The store link uses the product name as the package id, so it only works when they
-        // match.
-        Application.OpenURL( "market://details?id=" + Application.productName );
+        Application.OpenURL( "market://details?id=" + Application.identifier );
         audioButton.Play();
     }
 }

@@ -26,7 +26,7 @@ public class MenuTests
         Assert.DoesNotContain("[ShowGDPRWindow]", screen);
         game.Do("click RateApp", "click ClickFacebookButton", "click ClickInstagramButton");
         string links = game.Printed();
-        Assert.Contains("[url] market://details?id=" + Application.productName, links);
+        Assert.Contains("[url] market://details?id=" + Application.identifier, links);
         Assert.Contains("[url] https://www.facebook.com/telbetorgames?fref=ts", links);
         Assert.Contains("[url] https://www.instagram.com/telbetor", links);
 

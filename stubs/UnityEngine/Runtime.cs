@@ -57,6 +57,8 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = ".";
         public static string temporaryCachePath { get; set; } = ".";
         public static string productName { get; set; } = "Game";
+        /// <summary>The package id; Unity's default for a company left unset.</summary>
+        public static string identifier => "com.DefaultCompany." + productName;
         public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) => Console.WriteLine("[url] " + url);
     }
