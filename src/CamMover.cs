@@ -32,7 +32,7 @@ public class CamMover : MonoBehaviour
         {
             // Jump levels above 4 clamp to 4, so the height factor ranges 0.4 to 0.8; e.g. level 3
             // gives 0.6.
-            heightFactor = Mathf.Clamp((float)Player.ballJumpLevel, 2f, 4f) * 0.2f;
+            heightFactor = Mathf.Clamp(Player.ballJumpLevel, 2f, 4f) * 0.2f;
             // Field of view widens with ball height, e.g. at y = 5 it grows by 3 degrees.
             cam.fieldOfView = camFov + playerBall.transform.position.y * 0.6f;
         }

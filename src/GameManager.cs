@@ -591,12 +591,9 @@ public class GameManager : MonoBehaviour {
         else
         {
 
-            float x = ((float) (score) );
-            float y = ((float)(currentGoal));
-
             // Progress shown as a rounded percent. Score 45 with goal 110 gives 40.9, shown as 41
             // %.
-            float fraction = x / y;
+            float fraction = (float)score / currentGoal;
             float percent = fraction * 100;
             int num = Mathf.RoundToInt(percent);
 

@@ -158,7 +158,7 @@ public class MapBuilder : MonoBehaviour
     
     public void PlacePiece()
     {
-        pieceInstance = (GameObject) Instantiate(pieceToPlace, nextPosition, Quaternion.identity);
+        pieceInstance = Instantiate(pieceToPlace, nextPosition, Quaternion.identity);
         
         // Prefab components start disabled and are turned on only for placed instances.
         pieceInstance.GetComponent<MapElement>().enabled = true;
@@ -190,7 +190,7 @@ public class MapBuilder : MonoBehaviour
         if (pieceInstance.transform.position.z >= GameManager.nextZoneAt)
         {
             GameManager.ChangeZone();
-            GameObject switchInstance = (GameObject) Instantiate(difficultySwitch, nextPosition, Quaternion.identity);
+            Instantiate(difficultySwitch, nextPosition, Quaternion.identity);
         }
         
         piecesOnMap++;

@@ -68,7 +68,7 @@ public class PauseButton : MonoBehaviour
             // Start Coroutine
             Vector3 cdPosition = player.transform.position + new Vector3 (0.0f,1.0f,0.0f);
             // The countdown spawns 1 unit above the player.
-            GameObject cdInstance = (GameObject) Instantiate(pauseCountdown, cdPosition, Quaternion.identity);
+            GameObject cdInstance = Instantiate(pauseCountdown, cdPosition, Quaternion.identity);
             cdInstance.SetActive(true);
             // Hiding the image stops a second unpause while the countdown runs.
             btnImg.enabled = false;

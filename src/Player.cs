@@ -251,7 +251,7 @@ public class Player : MonoBehaviour
       {              
         if (GameManager.settingsVibOn)
         {
-          MMVibrationManager.AndroidVibrate((long)35, 128); // Activates player landing vibration
+          MMVibrationManager.AndroidVibrate(35, 128); // Activates player landing vibration
         }
         particleInstance = Instantiate(particleSquash, transform.position, Quaternion.identity); // Particle on player landing if it's above ground
         particleInstance.transform.localScale = Vector3.one * 1f;

@@ -44,7 +44,7 @@ public class Ring_NotPerfect : MonoBehaviour
 
       if (GameManager.settingsVibOn)
       {
-        MMVibrationManager.AndroidVibrate((long)30, 196); // Activates bump vibration
+        MMVibrationManager.AndroidVibrate(30, 196); // Activates bump vibration
       }
 
     }
