@@ -33,16 +33,12 @@ public class DifficultySwitch : MonoBehaviour
                 speedUpFactor = Random.Range(0.94f, 0.96f);
             }
 
-            float val1 = Player.jumpBaseDuration * speedUpFactor;
             // Jump duration never drops below 0.35 or exceeds 1, e.g. 0.36 × 0.95 = 0.342 becomes
             // 0.35.
-            float val2 = Mathf.Clamp(val1, 0.35f, 1);
-            Player.jumpBaseDuration = val2;
+            Player.jumpBaseDuration = Mathf.Clamp(Player.jumpBaseDuration * speedUpFactor, 0.35f, 1);
 
-            float val3 = Player.fingerSmoothValue * speedUpFactor;
             // Finger smoothing is kept within 0.015 to 0.05 using the same factor.
-            float val4 = Mathf.Clamp(val3, 0.015f, 0.05f);
-            Player.fingerSmoothValue = val4;
+            Player.fingerSmoothValue = Mathf.Clamp(Player.fingerSmoothValue * speedUpFactor, 0.015f, 0.05f);
         }
     }
 }

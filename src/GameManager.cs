@@ -217,9 +217,8 @@ public class GameManager : MonoBehaviour {
 
         //Coloring diamond and icon
         diamond.GetComponentInChildren<MeshRenderer>().sharedMaterial.color = MapBuilder.currentDiamondColor;
-        Color iconColor = MapBuilder.currentDiamondColor;
         // The HUD icon uses the diamond color darkened to 60%.
-        diamondIcon.color = iconColor * 0.6f;
+        diamondIcon.color = MapBuilder.currentDiamondColor * 0.6f;
 
         //Showing BANNER only if player didnt purchased IAP
         if(!purchasedNoAds && !Heyzap_Init_Listener.bannerIsOn)

@@ -77,8 +77,7 @@ public class MapBuilder : MonoBehaviour
         
         groundMaterial.color = currentGroundColor;
 
-        float level2 = GameManager.currentLevel * 0.1f;
-        int floor = Mathf.FloorToInt(level2);
+        int floor = Mathf.FloorToInt(GameManager.currentLevel * 0.1f);
         // The texture changes every 10 levels and wraps: level 37 gives 3, then 3 % length.
         floor %= groundTextures.Length;
         groundMaterial.mainTexture = groundTextures[floor];
@@ -87,11 +86,9 @@ public class MapBuilder : MonoBehaviour
     // Use this for initialization
     void Start () 
     {
-        float tempChance = GameManager.currentLevel * 0.04f;
-        tempChance = 0.4f - tempChance;
         // Falls by 0.04 per level from 0.4, floored at 0.1: level 5 gives 0.2, level 8 and up give
         // 0.1.
-        chanceForEasyPieces = Mathf.Clamp(tempChance, 0.1f, 0.4f);
+        chanceForEasyPieces = Mathf.Clamp(0.4f - GameManager.currentLevel * 0.04f, 0.1f, 0.4f);
 
         // The int overload of Random.Range excludes the maximum, so the last piece is never the
         // first pick.

@@ -27,13 +27,9 @@ public class Pillar : MonoBehaviour
     void Start () 
     {
         // Float Random.Range includes both ends: width 5 to 30, height 10 to 80.
-        float tempScaleX = Random.Range(scaleXmin, scaleXmax);
-        float tempScaleY = Random.Range(scaleYmin, scaleYmax);
+        transform.localScale = new Vector3 (Random.Range(scaleXmin, scaleXmax), Random.Range(scaleYmin, scaleYmax), transform.localScale.z);
 
-        transform.localScale = new Vector3 (tempScaleX, tempScaleY, transform.localScale.z);
-
-        float tempPosZ = Random.Range(posZmin, posZmax);
         // Z is from 12.5 to 20 along the parent piece.
-        transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y, tempPosZ);
+        transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y, Random.Range(posZmin, posZmax));
     }
 }

@@ -16,15 +16,10 @@ public class RespawnPosFinder : MonoBehaviour
   void Update()
   {
 
-    bool newColCube;
-    bool newColFlat;
-
     // Disables this finder once a spawn position was found
     for (int i = 0; i < sphere.Length; i = i + 1)
     {
-      bool tempColCube = sphere[i].GetColCube();
-      newColCube = tempColCube;
-      if (newColCube)
+      if (sphere[i].GetColCube())
       {
 
         bestSpawnPos = sphere[i].transform.position;
@@ -36,9 +31,7 @@ public class RespawnPosFinder : MonoBehaviour
 
     for (int i = 0; i < sphere.Length; i = i + 1)
     {
-      bool tempColFlat = sphere[i].GetColGround();
-      newColFlat = tempColFlat;
-      if (newColFlat)
+      if (sphere[i].GetColGround())
       {
 
         bestSpawnPos = sphere[i].transform.position;

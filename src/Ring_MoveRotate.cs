@@ -111,7 +111,6 @@ public class Ring_MoveRotate : MonoBehaviour
       float moveStartSelector = Random.value;
 
       // Defines where the ring starts and ends 
-      Vector3 temp = transform.position;
       if (moveStartSelector > 0.5f)
       {
         startPos = leftPos;
@@ -161,8 +160,7 @@ public class Ring_MoveRotate : MonoBehaviour
     if (moving)
     {
       // maxSpeed caps the slide at 5 units per second whatever moveDuration is.
-      Vector3 temp = Vector3.SmoothDamp(transform.position, endPos, ref yVelocity, moveDuration, maxSpeed, Time.deltaTime);
-      transform.position = temp;
+      transform.position = Vector3.SmoothDamp(transform.position, endPos, ref yVelocity, moveDuration, maxSpeed, Time.deltaTime);
       float distanceToEnd = Mathf.Abs(transform.position.x - endPos.x);
       // Within 0.1 units of the end in x the target flips, so the ring keeps sliding back and
       // forth.
