@@ -86,7 +86,7 @@ public class IAP_Canvas : MonoBehaviour {
         homeMessageText.text = "YOUR PURCHASE COULD NOT BE COMPLETED.\n Reason: " + reason;
         
         // Show the button as it may be possible to re-attempt the purchase
-        noAdsBtn.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,0);
+        noAdsBtn.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
     }
     
 

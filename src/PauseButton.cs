@@ -66,7 +66,7 @@ public class PauseButton : MonoBehaviour
             audioButton.Play();
 
             // Start Coroutine
-            Vector3 cdPosition = player.transform.position + new Vector3 (0.0f,1.0f,0.0f);
+            Vector3 cdPosition = player.transform.position + Vector3.up;
             // The countdown spawns 1 unit above the player.
             GameObject cdInstance = Instantiate(pauseCountdown, cdPosition, Quaternion.identity);
             cdInstance.SetActive(true);

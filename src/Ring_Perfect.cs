@@ -53,7 +53,7 @@ public class Ring_Perfect : MonoBehaviour
     mycolor = MapBuilder.currentCubeColor;
     GetComponent<MeshRenderer>().material.color = mycolor;
 
-    comboFbOffsetPos = new Vector3(0f, 0f, 0f);
+    comboFbOffsetPos = Vector3.zero;
 
   }
 
