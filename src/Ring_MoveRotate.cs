@@ -43,14 +43,14 @@ public class Ring_MoveRotate : MonoBehaviour
     distanceFromPlayer = 100f; // Serves as initial value but get's updated on Update
     // Difficulty is scaled so 100 maps to 1; values outside 0 to 100 are clamped.
     difficulty = Mathf.Clamp(GameManager.difficulty * 0.01f, 0f, 1f);
-    float range1 = Mathf.Lerp(40f, 10f, difficulty);
+    float minFullTurnDistance = Mathf.Lerp(40f, 10f, difficulty);
     // At difficulty 1 a full turn takes 10 to 40 units of approach; at 0 it is always 40.
-    fullTurnDistance = Random.Range(range1, 40f); // Distance it takes the ring to do one full revolution from it's first spawn to the player
+    fullTurnDistance = Random.Range(minFullTurnDistance, 40f); // Distance it takes the ring to do one full revolution from it's first spawn to the player
 
 
-    float range2 = Mathf.Lerp(1f, 4f, difficulty);
+    float maxMoveWidth = Mathf.Lerp(1f, 4f, difficulty);
     // At difficulty 0 the range collapses to 0.5 to 1 unit each side.
-    moveWidth = Random.Range(0.5f, range2); // Player left and right movement width to get all possible combinations
+    moveWidth = Random.Range(0.5f, maxMoveWidth); // Player left and right movement width to get all possible combinations
 
     // Fixed Params
     maxSpeed = 5f;
