@@ -133,8 +133,8 @@ public class GameManager : MonoBehaviour {
         outOfScreenPos = new Vector2(0, 500);                    //  Space to move out of screen
 
         
-        // The existing comment applies. StartButton also moves this button off screen for every
-        // run, whatever the purchase state.
+        // StartButton also moves this button off screen for every run, whatever the purchase
+        // state.
         if(purchasedNoAds)                     //   Called only here because setting this when player just bought inside the game is better to be visible immediately
         {   
             noAdsButton.GetComponent<RectTransform>().anchoredPosition = outOfScreenPos;   //  Pushing IAP button out of screen IF player already purchased no ads
@@ -356,7 +356,7 @@ public class GameManager : MonoBehaviour {
             fireParticle.StartCoroutine ("boostParticle");
         }
         else {
-            score += + 1;
+            score += 1;
         }
 
 
